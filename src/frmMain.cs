@@ -18,7 +18,7 @@ namespace FolderLockerFree
 	public class frmMain : System.Windows.Forms.Form
 	{
 		/// <summary>Setting KEY to assist with settings saving</summary>
-		const string c_App = "Folder Locker Free";
+		internal const string c_App = "Folder Locker Free";
 
 		private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
 		private System.Windows.Forms.GroupBox grpBxDownload;
@@ -562,7 +562,7 @@ namespace FolderLockerFree
 
 			
 
-			StatusBar statusBar = null;
+			XtremeCommandBars.StatusBar statusBar = null;
 			statusBar = CommandBars.StatusBar;
 			statusBar.Visible = true;
 			statusBar.AddPane(0);
@@ -582,7 +582,7 @@ namespace FolderLockerFree
 
 			this.BackColor = skinFramework.GetColor(XTPColorManagerColor.xtpColorBtnFace);
 
-            LinkLabel.Link l = new LinkLabel.Link();
+            LinkLabel.Link l = new LinkLabel.Link(0, linkLabel1.Text.Length);
             l.LinkData = "http://www.vendor-site.example/";
             linkLabel1.Links.Add(l);
 
