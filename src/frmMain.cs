@@ -451,7 +451,7 @@ namespace FolderLockerFree
                         MessageBox.Show("Changing password will make all currently locked folders unavailable.\r\nUnlock all folders before changing password.", "Unlock All Folders", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     else
                     {
-                        frmChangePassword coolfrm = new frmChangePassword();
+                        using (frmChangePassword coolfrm = new frmChangePassword())
                         if (coolfrm.ShowDialog() == DialogResult.OK)
                             MessageBox.Show("You security password has been changed.", "Security Password Changed", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
@@ -637,7 +637,7 @@ namespace FolderLockerFree
         {
             if(RegistryHelper.GetSetting(c_App, "Password", "") == "")
             {
-                frmInitialPassword pass = new frmInitialPassword();
+                using (frmInitialPassword pass = new frmInitialPassword())
                 if(pass.ShowDialog() != DialogResult.OK)
                     this.Close();
                 else
@@ -650,7 +650,7 @@ namespace FolderLockerFree
             }
             else
             {
-                frmPassword pass = new frmPassword();
+                using (frmPassword pass = new frmPassword())
                 if (pass.ShowDialog() != DialogResult.OK)
                     this.Close();
             }

@@ -19,6 +19,9 @@ public class FolderLockerTests
 
     public FolderLockerTests()
     {
+        // Forms that earlier tests left behind are finalized now, where a fault in that shows.
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
         RegistryHelper.SaveSetting(App, "Password", "");
         if (Directory.Exists(DataFolder))
             Directory.Delete(DataFolder, true);
