@@ -346,6 +346,8 @@ namespace FolderLockerFree
                 ZipEntry newEntry = new ZipEntry(entryName);
                 newEntry.DateTime = fi.LastWriteTime;
                 newEntry.Size = fi.Length;
+                // AES-256 instead of the legacy ZIP password scheme; ZipFile reads both.
+                newEntry.AESKeySize = 256;
 
                 zipStream.PutNextEntry(newEntry);
 
@@ -535,8 +537,8 @@ namespace FolderLockerFree
 		}
 
 		/// <summary>
-		/// Sets up the skin, ribbon and status bar. It lists locked folders only when a password
-		/// has already been stored.
+		/// Sets up the skin, ribbon and status bar. Locked folders are listed in Form1_Shown, only
+		/// once the password has been set or typed.
 		/// </summary>
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
@@ -585,9 +587,6 @@ namespace FolderLockerFree
             LinkLabel.Link l = new LinkLabel.Link(0, linkLabel1.Text.Length);
             l.LinkData = "http://www.vendor-site.example/";
             linkLabel1.Links.Add(l);
-
-            if (RegistryHelper.GetSetting(c_App, "Password", "") != "")
-                LoadLockedFolders();
 
 
             lvwFolders.DragDrop += new DragEventHandler(lvwFolders_DragDrop);
@@ -642,8 +641,7 @@ namespace FolderLockerFree
                     this.Close();
                 else
                 {
-                    // The list is loaded here because Form1_Load skipped it while no password was
-                    // stored.
+                    // The list is loaded only after the password is set, as below after it is typed.
                     if (RegistryHelper.GetSetting(c_App, "Password", "") != "")
                         LoadLockedFolders();
                 }
@@ -653,6 +651,8 @@ namespace FolderLockerFree
                 using (frmPassword pass = new frmPassword())
                 if (pass.ShowDialog() != DialogResult.OK)
                     this.Close();
+                else
+                    LoadLockedFolders();
             }
         }
 

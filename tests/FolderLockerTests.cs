@@ -75,7 +75,11 @@ public class FolderLockerTests
     static frmMain Start(string password)
     {
         frmMain main = new frmMain();
+        int listedBeforePassword = -1;
+        main.Load += delegate { listedBeforePassword = Folders(main).Items.Count; };
         Assert.Empty(Answering(main.Show, new[] { password }));
+        // No locked folder is shown while the password dialog is up.
+        Assert.Equal(0, listedBeforePassword);
         return main;
     }
 
@@ -124,7 +128,8 @@ public class FolderLockerTests
             Drop(main, folder, plainFile);
             Assert.False(Directory.Exists(folder));
             Assert.True(File.Exists(plainFile));
-            Assert.Single(Directory.GetFiles(DataFolder));
+            using (ZipFile zip = new ZipFile(Assert.Single(Directory.GetFiles(DataFolder))))
+                Assert.All(zip.Cast<ZipEntry>(), entry => Assert.Equal(256, entry.AESKeySize));
             Assert.Equal("Locked", Assert.Single(Folders(main).Items.Cast<ListViewItem>()).SubItems[1].Text);
         }
         using (frmMain main = Start("secret"))
