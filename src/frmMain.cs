@@ -188,8 +188,8 @@ namespace FolderLockerFree
             this.Name = "frmMain";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Folder Locker Free v1.1";
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.Shown += new System.EventHandler(this.Form1_Shown);
+            this.Load += new System.EventHandler(this.frmMain_Load);
+            this.Shown += new System.EventHandler(this.frmMain_Shown);
             this.grpBxDownload.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.ImageManagerGalleryStyles)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.CommandBars)).EndInit();
@@ -537,10 +537,10 @@ namespace FolderLockerFree
 		}
 
 		/// <summary>
-		/// Sets up the skin, ribbon and status bar. Locked folders are listed in Form1_Shown, only
+		/// Sets up the skin, ribbon and status bar. Locked folders are listed in frmMain_Shown, only
 		/// once the password has been set or typed.
 		/// </summary>
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void frmMain_Load(object sender, System.EventArgs e)
 		{
             string path = "";
 
@@ -632,7 +632,7 @@ namespace FolderLockerFree
         /// On first run an initial password must be set. Otherwise the stored password must be
         /// entered. Cancelling either dialog closes the app.
         /// </summary>
-        private void Form1_Shown(object sender, EventArgs e)
+        private void frmMain_Shown(object sender, EventArgs e)
         {
             if(RegistryHelper.GetSetting(c_App, "Password", "") == "")
             {
