@@ -21,7 +21,7 @@ namespace FolderLockerFree
 		internal const string c_App = "Folder Locker Free";
 
 		private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
-		private System.Windows.Forms.GroupBox grpBxDownload;
+		private System.Windows.Forms.GroupBox grpBxFolders;
 		private System.Windows.Forms.ListView lvwFolders;
 		private System.Windows.Forms.ColumnHeader columnHeader1;
 		private System.Windows.Forms.ColumnHeader columnHeader2;
@@ -72,7 +72,7 @@ namespace FolderLockerFree
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmMain));
             this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
-            this.grpBxDownload = new System.Windows.Forms.GroupBox();
+            this.grpBxFolders = new System.Windows.Forms.GroupBox();
             this.lvwFolders = new System.Windows.Forms.ListView();
             this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
@@ -81,20 +81,20 @@ namespace FolderLockerFree
             this.CommandBars = new AxXtremeCommandBars.AxCommandBars();
             this.linkLabel1 = new System.Windows.Forms.LinkLabel();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.grpBxDownload.SuspendLayout();
+            this.grpBxFolders.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ImageManagerGalleryStyles)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.CommandBars)).BeginInit();
             this.SuspendLayout();
             // 
-            // grpBxDownload
+            // grpBxFolders
             // 
-            this.grpBxDownload.Controls.Add(this.lvwFolders);
-            this.grpBxDownload.Controls.Add(this.comboBox2);
-            this.grpBxDownload.Location = new System.Drawing.Point(16, 145);
-            this.grpBxDownload.Name = "grpBxDownload";
-            this.grpBxDownload.Size = new System.Drawing.Size(650, 358);
-            this.grpBxDownload.TabIndex = 18;
-            this.grpBxDownload.TabStop = false;
+            this.grpBxFolders.Controls.Add(this.lvwFolders);
+            this.grpBxFolders.Controls.Add(this.comboBox2);
+            this.grpBxFolders.Location = new System.Drawing.Point(16, 145);
+            this.grpBxFolders.Name = "grpBxFolders";
+            this.grpBxFolders.Size = new System.Drawing.Size(650, 358);
+            this.grpBxFolders.TabIndex = 18;
+            this.grpBxFolders.TabStop = false;
             // 
             // lvwFolders
             // 
@@ -180,7 +180,7 @@ namespace FolderLockerFree
             this.Controls.Add(this.linkLabel1);
             this.Controls.Add(this.ImageManagerGalleryStyles);
             this.Controls.Add(this.CommandBars);
-            this.Controls.Add(this.grpBxDownload);
+            this.Controls.Add(this.grpBxFolders);
             this.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
@@ -190,7 +190,7 @@ namespace FolderLockerFree
             this.Text = "Folder Locker Free v1.1";
             this.Load += new System.EventHandler(this.frmMain_Load);
             this.Shown += new System.EventHandler(this.frmMain_Shown);
-            this.grpBxDownload.ResumeLayout(false);
+            this.grpBxFolders.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.ImageManagerGalleryStyles)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.CommandBars)).EndInit();
             this.ResumeLayout(false);
