@@ -498,8 +498,6 @@ namespace FolderLockerFree
 
 			RibbonTab tab = null;
 			RibbonGroup group = null;
-			RibbonGroup groupFont = null;
-			RibbonGroup groupEmpty = null;
 			CommandBarControl control = null;
 
             MyRibbonBar = CommandBars.AddRibbonBar("The Ribbon");
@@ -522,14 +520,14 @@ namespace FolderLockerFree
             control.Height = 65;
             control.SetIconSize(64, 64);
 
-            groupFont = tab.Groups.AddGroup("&Unlock Folder", ID.ID_GROUP_UNLOCKFOLDER);
-            control = groupFont.Add(XTPControlType.xtpControlButton, ID.ID_GROUP_UNLOCKFOLDER, "", false, false);
+            group = tab.Groups.AddGroup("&Unlock Folder", ID.ID_GROUP_UNLOCKFOLDER);
+            control = group.Add(XTPControlType.xtpControlButton, ID.ID_GROUP_UNLOCKFOLDER, "", false, false);
             control.Width = 100;
             control.Height = 65;
             control.SetIconSize(64, 64);
 
-            groupFont = tab.Groups.AddGroup("&Change Password", ID.ID_GROUP_CHANGEPASS);
-            control = groupFont.Add(XTPControlType.xtpControlButton, ID.ID_GROUP_CHANGEPASS, "", false, false);
+            group = tab.Groups.AddGroup("&Change Password", ID.ID_GROUP_CHANGEPASS);
+            control = group.Add(XTPControlType.xtpControlButton, ID.ID_GROUP_CHANGEPASS, "", false, false);
             control.Width = 100;
             control.Height = 65;
             control.SetIconSize(64, 64);
