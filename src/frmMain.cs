@@ -480,8 +480,7 @@ namespace FolderLockerFree
 			CommandBars.Options.UseDisabledIcons = false;
 			CommandBars.Options.SetIconSize(true, 32, 32);
 
-			ToolTipContext context;
-			context = CommandBars.ToolTipContext;
+			ToolTipContext context = CommandBars.ToolTipContext;
 
 			context.Style = XTPToolTipStyle.xtpToolTipOffice2007;
 			context.ShowTitleAndDescription(true, XTPToolTipIcon.xtpToolTipIconNone);
@@ -503,8 +502,7 @@ namespace FolderLockerFree
             MyRibbonBar = CommandBars.AddRibbonBar("The Ribbon");
 			MyRibbonBar.EnableDocking(XTPToolBarFlags.xtpFlagStretched);
 
-			CommandBarPopup popupSystem = null;
-			popupSystem = MyRibbonBar.AddSystemButton();
+			CommandBarPopup popupSystem = MyRibbonBar.AddSystemButton();
 			popupSystem.IconId = ID.ID_SYSTEM_ICON;
 			popupSystem.SetIconSize(32, 32);
 
@@ -562,8 +560,7 @@ namespace FolderLockerFree
 
 			
 
-			XtremeCommandBars.StatusBar statusBar = null;
-			statusBar = CommandBars.StatusBar;
+			XtremeCommandBars.StatusBar statusBar = CommandBars.StatusBar;
 			statusBar.Visible = true;
 			statusBar.AddPane(0);
 			statusBar.AddPane(ID.ID_INDICATOR_CAPS);
