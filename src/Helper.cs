@@ -17,9 +17,9 @@ namespace FolderLockerFree
         /// The pattern is a regular expression, so characters such as "." or "|" must be escaped to
         /// split on them literally.
         /// </summary>
-        public static string[] Split(string input, string pattren)
+        public static string[] Split(string input, string pattern)
         {
-            return System.Text.RegularExpressions.Regex.Split(input, pattren);
+            return System.Text.RegularExpressions.Regex.Split(input, pattern);
         }
     }
 }
