@@ -453,8 +453,8 @@ namespace FolderLockerFree
                         MessageBox.Show("Changing password will make all currently locked folders unavailable.\r\nUnlock all folders before changing password.", "Unlock All Folders", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     else
                     {
-                        using (frmChangePassword coolfrm = new frmChangePassword())
-                        if (coolfrm.ShowDialog() == DialogResult.OK)
+                        using (frmChangePassword pass = new frmChangePassword())
+                        if (pass.ShowDialog() == DialogResult.OK)
                             MessageBox.Show("You security password has been changed.", "Security Password Changed", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     break;
